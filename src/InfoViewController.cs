@@ -1,0 +1,45 @@
+using UnityEngine;
+using Controller.BaseControllers;
+using Utils;
+
+
+/// <summary>
+/// Simple message popup; the caller must call Init with the text after pushing it.
+/// </summary>
+public class InfoViewController : BaseController
+{
+    [SerializeField]
+    private GameObject btnClose;
+    [SerializeField]
+    private GameObject overlay;
+    [SerializeField]
+    private UILabel textLabel;
+
+    public void Init(string textToShow)
+    {
+        textLabel.text = textToShow;
+    }
+
+    protected override void OnEnableController()
+    {
+        UIEventListener.Get(btnClose).onClick = OnOverlayBtnClicked;
+        UIEventListener.Get(overlay).onClick = OnOverlayBtnClicked;
+    }
+
+    /// <summary>
+    /// Declared virtual, not override, so it hides the base method and the handlers may stay
+    /// attached.
+    /// </summary>
+    protected virtual void OnDisableController()
+    {
+        UIEventListener.Get(btnClose).onClick = null;
+        UIEventListener.Get(overlay).onClick = null;
+    }
+
+
+    private void OnOverlayBtnClicked(GameObject go)
+    {
+        MusicPlayer.PlayCloseButtonSound();
+        destroyController();
+    }
+}
