@@ -15,7 +15,7 @@ namespace Controller {
     public class GameVIewController : BaseController {
 
         private static GameVIewController instance = null;
-        public bool playerChanging = false;
+        public bool playerChanging = true;
         [SerializeField]
         private ChangingPlayerAnimator playerAnimator;
         [SerializeField]
