@@ -1,6 +1,7 @@
 using System.Linq;
 using Controller;
 using Game.Cards;
+using GoogleMobileAds.Api;
 using Game.Players;
 using ParentControl;
 using Purchasing;
@@ -196,6 +197,10 @@ public class JobTests : Play
         bool? rewarded = null;
         Assert.True(AdsManager.ShowRewardedVideo(earned => rewarded = earned));
         Assert.True(rewarded);
+        RewardBasedVideoAd.WatchedToTheEnd = false;
+        AdsManager.RequestRewardedVideo();
+        AdsManager.ShowRewardedVideo(earned => rewarded = earned);
+        Assert.False(rewarded);
     }
 
     [Fact]

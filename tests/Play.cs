@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using Controller;
 using Game.Cards;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -11,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts the game as the start does, with prefs of the tests' own and an unpaid store, and plays
+/// Starts the game as the start does, with prefs of the tests' own and an unpaid store and a viewer who watches ads to the end, and plays
 /// it with the start's typed commands, returning what they print.
 /// </summary>
 public abstract class Play
@@ -24,6 +25,7 @@ public abstract class Play
         File.Delete(prefs);
         PlayerPrefs.Path = prefs;
         UnityPurchasing.PaidProducts.Clear();
+        RewardBasedVideoAd.WatchedToTheEnd = true;
         Console.SetOut(output);
         Restart(1920, 1080);
     }

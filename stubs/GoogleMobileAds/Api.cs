@@ -78,6 +78,10 @@ namespace GoogleMobileAds.Api
     {
         bool loaded;
         public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+
+        /// <summary>Whether the viewer watches to the end; only a test may say no.</summary>
+        public static bool WatchedToTheEnd = true;
+
         public event EventHandler<EventArgs> OnAdOpening;
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
@@ -86,13 +90,14 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
-        /// <summary>Shows the video, which the user watches to the end and closes; it is spent.</summary>
+        /// <summary>Shows the video, which the user watches (and is rewarded for) and closes; it is spent.</summary>
         public void Show()
         {
             Debug.Log("Rewarded video ad shown");
             OnAdOpening?.Invoke(this, EventArgs.Empty);
             loaded = false;
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            if (WatchedToTheEnd)
+                OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
     }

@@ -206,7 +206,7 @@ namespace UnityEngine
 
         public static void Save()
         {
-            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(file));
+            new FileInfo(file).Directory.Create();
             File.WriteAllLines(file, Values.Select(p => p.Key + "=" + p.Value));
         }
     }
