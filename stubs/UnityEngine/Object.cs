@@ -133,8 +133,8 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) =>
-            Tree().Where(g => includeInactive || g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
+        public T[] GetComponentsInChildren<T>() =>
+            Tree().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
 
         List<GameObject> Tree() => new[] { this }.Concat(transform.Cast<Transform>().SelectMany(t => t.gameObject.Tree())).ToList();
 
