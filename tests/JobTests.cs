@@ -49,9 +49,7 @@ public class JobTests : Play
     public void TwoPlayersTakeTurnsAndTheResultNamesTheWinner()
     {
         StartGame("btnTwoPlayers", "btnEasyMode");
-        Card card = Field[0];
-        Open(card);
-        Open(Other(card));
+        OpenAMiss();
         Assert.Contains("label label: Player 2 moves", Run("wait 1.5", "show"));
         Run("wait 1");
         FindAllPairs();
@@ -70,9 +68,7 @@ public class JobTests : Play
     public void PauseStopsTheGameAndQuitAsksFirst()
     {
         StartGame("btnOnePlayer", "btnEasyMode");
-        Card card = Field[0];
-        Open(card);
-        Open(Other(card));
+        OpenAMiss();
         Assert.Contains("Banner ad hidden", Run("wait 3", "click btnPause"));
         Run("wait 5");
         Assert.DoesNotContain(Field, c => c.Opened);

@@ -54,6 +54,14 @@ public abstract class Play
 
     protected string Open(Card card) => Run("click card " + (Field.IndexOf(card) + 1));
 
+    /// <summary>The active player opens two cards that don't match.</summary>
+    protected void OpenAMiss()
+    {
+        Card card = Field[0];
+        Open(card);
+        Open(Other(card));
+    }
+
     /// <summary>The active player opens every pair, one after the other.</summary>
     protected void FindAllPairs()
     {

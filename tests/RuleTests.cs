@@ -35,9 +35,7 @@ public class RuleTests : Play
         Assert.Equal(2, Object.FindObjectOfType<FirstPlayer>().Scores);
         Assert.Equal(10, Field.Count);
         Assert.IsType<FirstPlayer>(GameVIewController.SharedInstance.ActivePlayer);
-        card = Field[0];
-        Open(card);
-        Open(Other(card));
+        OpenAMiss();
         Run("wait 0.5");
         Assert.DoesNotContain(Field, c => c.Opened);
         Assert.IsType<Computer>(GameVIewController.SharedInstance.ActivePlayer);
