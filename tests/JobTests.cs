@@ -85,13 +85,18 @@ public class JobTests : Play
     [Fact]
     public void SettingsTogglesSilenceMusicAndSoundsAndHoldAfterARestart()
     {
-        string off = Run("click btnSettings", "click btnDisableMusic", "click btnDisableSound", "show");
+        string opened = Run("click btnSettings", "show");
+        Assert.Contains("label musicLabel: music on", opened);
+        Assert.Contains("label soundLabel: sound on", opened);
+        string off = Run("click btnDisableMusic", "click btnDisableSound", "show");
         Assert.Contains("label musicLabel: music off", off);
         Assert.Contains("label soundLabel: sound off", off);
         Assert.DoesNotContain("Playing", Run("wait 11", "click overlay", "click btnSettings"));
         PlayerPrefs.Path = PlayerPrefs.Path;
         Assert.DoesNotContain("Playing", Restart(1920, 1080));
-        Assert.Contains("toggle btnDisableMusic: on", Run("click btnSettings", "show"));
+        string reopened = Run("click btnSettings", "show");
+        Assert.Contains("toggle btnDisableMusic: on", reopened);
+        Assert.Contains("label musicLabel: music off", reopened);
         string on = Run("click btnDisableMusic", "click btnDisableSound", "wait 11", "show");
         Assert.Contains("label musicLabel: music on", on);
         Assert.Contains("label soundLabel: sound on", on);

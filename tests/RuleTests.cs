@@ -107,6 +107,8 @@ public class RuleTests : Play
         Assert.DoesNotContain("Banner ad shown", played);
         Assert.DoesNotContain("Admob OnAdLoaded", played);
         Assert.DoesNotContain("Interstitial ad shown", played);
+        Assert.DoesNotContain("Banner ad shown", Restart(1920, 1080));
+        Assert.DoesNotContain("btnNoAds", Run("show"));
     }
 
     [Fact]

@@ -59,6 +59,7 @@ public class UIButton : MonoBehaviour
     void OnClick() => EventDelegate.Execute(onClick);
 }
 
+/// <summary>A value set before Start is kept and applied in Start, which runs onChange once.</summary>
 public class UIToggle : MonoBehaviour
 {
     public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -72,9 +73,12 @@ public class UIToggle : MonoBehaviour
             if (state == value)
                 return;
             state = value;
-            EventDelegate.Execute(onChange);
+            if (started)
+                EventDelegate.Execute(onChange);
         }
     }
+
+    void Start() => EventDelegate.Execute(onChange);
 
     void OnClick() => value = !value;
 }

@@ -94,6 +94,8 @@ namespace UnityEngine.Purchasing
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
             var store = new Store { listener = listener, products = builder.products };
+            // The store reports a receipt for each product the account has paid for.
+            store.products.all.ForEach(p => p.hasReceipt = PaidProducts.Contains(p.definition.id));
             listener.OnInitialized(store, store);
         }
 
