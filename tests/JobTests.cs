@@ -38,6 +38,7 @@ public class JobTests : Play
         Assert.Equal(6, Object.FindObjectOfType<FirstPlayer>().Scores);
         string result = Run("wait 1", "show");
         Assert.Contains("label label: Player 1 wins !", result);
+        Assert.Contains("label highScoreLabel: 6", result);
         Assert.Contains("Playing userWinSound", result);
         Run("click overlay");
         Assert.NotNull(Object.FindObjectOfType<CongratulationsViewController>());
