@@ -87,11 +87,7 @@ public static class Scene
         Set(gameView, "cardsSpawner", spawner);
         Wire(gameView);
         foreach (string player in new[] { "firstPlayer", "secondPlayer", "botPlayer" })
-        {
-            Player owner = Get<Player>(gameView, player);
-            owner.gameObject.AddComponent<UIWidget>().height = 600;
-            Get<UILabel>(owner, "highScoreLabel").text = "0";
-        }
+            Get<Player>(gameView, player).gameObject.AddComponent<UIWidget>().height = 600;
         Set(navigation, "gameControllerPrefab", game);
 
         foreach (GameObject root in roots.Skip(1))

@@ -30,11 +30,7 @@ public class HelpViewController : BaseController
         UIEventListener.Get(overlay).onClick = onOverlayClicked;
     }
 
-    /// <summary>
-    /// Declared virtual, not override, so it hides the base method and may not be called by the
-    /// base class.
-    /// </summary>
-    protected virtual void OnDisableController()
+    protected override void OnDisableController()
     {
         UIEventListener.Get(btnClose).onClick = null;
         UIEventListener.Get(overlay).onClick = null;

@@ -26,11 +26,7 @@ public class InfoViewController : BaseController
         UIEventListener.Get(overlay).onClick = OnOverlayBtnClicked;
     }
 
-    /// <summary>
-    /// Declared virtual, not override, so it hides the base method and the handlers may stay
-    /// attached.
-    /// </summary>
-    protected virtual void OnDisableController()
+    protected override void OnDisableController()
     {
         UIEventListener.Get(btnClose).onClick = null;
         UIEventListener.Get(overlay).onClick = null;

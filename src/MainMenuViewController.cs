@@ -129,11 +129,7 @@ public class MainMenuViewController : BaseController
         showGameDifficultyView();
     }
 
-    /// <summary>
-    /// The click sound plays a second time here, on top of the caller's call.
-    /// </summary>
     private void showGameDifficultyView() {
-        Utils.MusicPlayer.PlayAnyBtnSound();
         destroyController();
         NavigationController.PushViewController(NavigationController.GAME_CONTROLLERS.DIFFICULTY);
 

@@ -70,7 +70,7 @@ public class JobTests : Play
     {
         StartGame("btnOnePlayer", "btnEasyMode");
         OpenAMiss();
-        Assert.Contains("Banner ad hidden", Run("wait 3", "click btnPause"));
+        Assert.Contains("Banner ad hidden", Run("click btnPause"));
         Run("wait 5");
         Assert.DoesNotContain(Field, c => c.Opened);
         Assert.Contains("Banner ad shown", Run("click overlay"));
@@ -81,6 +81,10 @@ public class JobTests : Play
         Assert.True(GameState.GameStarted);
         Assert.Contains("button btnOnePlayer", Run("click btnPause", "click btnQuit", "click btnYes", "show"));
         Assert.True(GameVIewController.SharedInstance == null);
+        StartGame("btnOnePlayer", "btnEasyMode");
+        FindAllPairs();
+        Assert.Contains("label label: Player 1 wins !", Run("click btnPause", "wait 1", "show"));
+        Assert.False(GameState.GameStarted);
     }
 
     [Fact]

@@ -149,9 +149,10 @@ namespace Ads
         }
 
         public void RequestInterstitial() {
-            // Handlers are detached from the previous interstitial before it is replaced, so its
-            // events stop reaching this object.
+            // The previous interstitial is detached and destroyed before it is replaced, so its
+            // events stop reaching this object and it is released.
             DisposeInterstitialActions();
+            DestroyInterstitial();
             InitInterstitial();
             AdRequest request = new AdRequest.Builder().Build();
             interstitial.LoadAd(request);

@@ -37,7 +37,7 @@ namespace Controller{
             UIEventListener.Get (overlay).onClick = onOverlayClicked;
         }
 
-        protected virtual void OnDisableController(){
+        protected override void OnDisableController(){
             UIEventListener.Get (overlay).onClick = null;
         }
 

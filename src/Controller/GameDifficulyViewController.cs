@@ -64,7 +64,6 @@ namespace Controller{
         }
 
         void StartGame(){
-            MusicPlayer.PlayAnyBtnSound ();
             destroyController();
             NavigationController.PushViewController(NavigationController.GAME_CONTROLLERS.GAME);
         }

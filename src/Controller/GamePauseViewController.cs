@@ -9,7 +9,7 @@ namespace Controller{
     /// </summary>
     public class GamePauseViewController : SettingsViewController {
         [SerializeField] GameObject btnQuit;
-        bool forceQuit = false;
+        public bool forceQuit = false;
 
         protected override void Init () {
             base.Init ();
@@ -21,7 +21,8 @@ namespace Controller{
         protected override void Dispose () {
             base.Dispose ();
             AdsManager.ShowBanner ();
-            // After Quit, GameStarted is left alone here. The dialog's No action sets it instead.
+            // After Quit or game over, GameStarted is left alone here. The dialog's No action sets
+            // it instead.
             if (!forceQuit) {
                 GameState.GameStarted = true;
             }

@@ -63,8 +63,7 @@ namespace Controller {
             // Adds firstPlayer plus either the bot or the second player, so only the players in
             // this mode get GameStarted and GameOver.
             updatePlayerState();
-            // Also starts the interstitial loop, which runs only while GameState.GameStarted stays
-            // true.
+            // Also starts the interstitial loop, which runs until the game is over.
             gameStarted();
 
             activePlayer = firstPlayer;
@@ -120,6 +119,7 @@ namespace Controller {
             // A pause view left open would sit under the result screen, so it is closed first.
             GamePauseViewController gpvc = FindObjectOfType<GamePauseViewController>();
             if (gpvc != null) {
+                gpvc.forceQuit = true;
                 gpvc.destroyController();
             }
             CongratulationsViewController ccv = NavigationController.PushViewController(NavigationController.GAME_CONTROLLERS.CONGRATULATIONS).GetComponent<CongratulationsViewController>();
@@ -135,8 +135,7 @@ namespace Controller {
                 GameState.GameStarted = false;
                 Invoke("showCongratulsionsView", 1);
             }
-            // Also returns true while the game is paused, because pausing clears GameStarted too.
-            return !GameState.GameStarted;
+            return cardsSpawner.CardsList.Count <= 0;
         }
 
         /// <summary>
@@ -226,6 +225,11 @@ namespace Controller {
             while (GameState.GameStarted) {
                 AdsManager.RequestFullscreen();
                 yield return new WaitForSeconds(waitTime);
+                // A pause delays the ad until the game resumes, so it never shows over the pause
+                // screen and the loop goes on.
+                while (!GameState.GameStarted) {
+                    yield return new WaitForSeconds(1);
+                }
                 AdsManager.ShowFullScreen(null);
             }
         }

@@ -71,8 +71,7 @@ namespace Controller {
             UIEventListener.Get(btnDisableMusic.gameObject).onClick = null;
             UIEventListener.Get(btnDisableSound.gameObject).onClick = null;
             UIEventListener.Get(btnClose).onClick = null;
-            // Only the sound toggle's onChange is cleared here; the music handler stays, and
-            // another is added on each enable.
+            btnDisableMusic.onChange.Clear();
             btnDisableSound.onChange.Clear();
             if (btnRestorePurchases != null) {
                 UIEventListener.Get(btnRestorePurchases).onClick = null;

@@ -32,6 +32,7 @@ namespace Game.Cards {
             foreach (Card card in _cardsList) {
                 NGUITools.Destroy(card.gameObject);
             }
+            _cardsList.Clear();
         }
 
         private void spawnCardsToField() {

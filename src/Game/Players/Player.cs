@@ -84,6 +84,7 @@ namespace Game.Players
 			tweenScale.from = Vector3.one;
 			tweenScale.to = Vector3.one * 1.1f;
 			this.scores = 0;
+			this.highScoreLabel.text = this.scores.ToString ();
 			this.playerNameLabel.text = this.playerName;
 		}
 
