@@ -36,7 +36,7 @@ public class ChangingPlayerAnimator : MonoBehaviour, GameListener {
     }
 
     private void onTweeenPlayed() {
-        if ((object)callbackToCall != null) {
+        if (callbackToCall != null) {
             callbackToCall();
         }
         gameObject.SetActive(false);

@@ -80,8 +80,6 @@ namespace Ads
 
         void HandleRewardBasedVideoRewarded(object sender, Reward args)
         {
-            string type = args.Type;
-            double amount = args.Amount;
             if (OnAdRewarded != null)
             {
                 // Reports true, then resets to a no-op. If the close event arrives after the

@@ -98,7 +98,6 @@ namespace Game.Cards {
         /// screen at EASY and 250 on other screens at HARD, so more cards fit on the field.
         /// </summary>
         private void updateCardSize() {
-            Utils.ScreenUtils.SCREEN_TYPE type = ScreenUtils.ScreenAspectRatio;
             if (ScreenUtils.ScreenAspectRatio == ScreenUtils.SCREEN_TYPE.RECTANLGE) {
                 _widget.height = GameState.GameDifficulty == GameState.GAME_DIFFICULTY.EASY ? 290 : (GameState.GameDifficulty == GameState.GAME_DIFFICULTY.NORMAL ? 250 : 200);
             } else {
@@ -147,8 +146,8 @@ namespace Game.Cards {
         /// card never starts pair checking.
         /// </summary>
         public void OnAnimationFinished() {
-            if (_opened && (object)onCardOpened != null) {
-                onCardOpened((int)cardId);
+            if (_opened && onCardOpened != null) {
+                onCardOpened(cardId);
             }
         }
 

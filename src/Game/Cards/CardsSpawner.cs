@@ -38,16 +38,15 @@ namespace Game.Cards {
         private void spawnCardsToField() {
             // This shuffles the serialized prefab list itself, not a copy, which is how each round
             // gets a different set of cards.
-            List<Card> list = cardPrefabsList;
-            list.Shuffle();
+            cardPrefabsList.Shuffle();
             GameState.GameInfo gameInfo = GameState.GetGameInfo();
 
             contentTable.columns = gameInfo.TableRowsCount;
             // Takes the first CardsOnFieldCount / 2 prefabs, two copies each; for example HARD
             // uses 10 prefabs for 20 cards, and the list must hold at least that many.
             for (int i = 0; i < gameInfo.CardsOnFieldCount / 2; i++) {
-                AddCardToList(list[i].gameObject);
-                AddCardToList(list[i].gameObject);
+                AddCardToList(cardPrefabsList[i].gameObject);
+                AddCardToList(cardPrefabsList[i].gameObject);
             }
             // A second shuffle mixes the pairs across the field before the table lays them out.
             _cardsList.Shuffle();
@@ -64,8 +63,7 @@ namespace Game.Cards {
         }
 
         private Card spawnCard(GameObject cardPrefab) {
-            Card card = NGUITools.AddChild(gameObject, cardPrefab).GetComponent<Card>() as Card;
-            return card;
+            return NGUITools.AddChild(gameObject, cardPrefab).GetComponent<Card>();
         }
 
         /// <summary>

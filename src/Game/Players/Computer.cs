@@ -83,8 +83,7 @@ namespace Game.Players
 			// Precondition: at least one card must be unopened. With none, Next(0, 0) returns 0
 			// and indexing the empty list throws.
 			var notOpenedCards = GameVIewController.SharedInstance.CardsSpawner.CardsList.FindAll (item => !item.Opened);
-			var card = notOpenedCards [_random.Next (0, notOpenedCards.Count)];
-			return card;
+			return notOpenedCards [_random.Next (0, notOpenedCards.Count)];
 		}
 
 		static System.Random _random = new System.Random ();
