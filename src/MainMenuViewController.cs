@@ -115,7 +115,7 @@ public class MainMenuViewController : BaseController
     private void OnBtnMultiPlayerClicked(GameObject go) {
         Utils.MusicPlayer.PlayAnyBtnSound();
         InfoViewController icv = NavigationController.PushViewController(NavigationController.GAME_CONTROLLERS.INFO_VIEW).GetComponent<InfoViewController>();
-        icv.Init("Coming soon");
+        icv.Init(Constants.COMING_SOON_TEXT);
     }
 
     private void OnBtnHowToPlayClicked(GameObject go) {

@@ -144,7 +144,7 @@ namespace Controller {
         /// </summary>
         public void OnCardOpened(bool writeCards) {
             if (writeCards) {
-                activePlayer.UpdateHighScores(2);
+                activePlayer.UpdateHighScores(Constants.CARDS_SCORES_COUNT);
                 if (isGameOver()) {
                     return;
                 }
@@ -244,7 +244,7 @@ namespace Controller {
                 case GameState.GAME_MODE.TWO_PLAYERS:
                     MusicPlayer.PlayUserWinRound();
                     if (firstPlayer.Scores == secondPlayer.Scores) {
-                        return "It is a draw !";
+                        return Constants.ROUND_DRAW_TEXT;
                     }
                     if (firstPlayer.Scores > secondPlayer.Scores) {
                         return Constants.GetPlayerWinText(firstPlayer.PlayerName);
@@ -254,7 +254,7 @@ namespace Controller {
                 case GameState.GAME_MODE.ONE_PLAYER:
                     if (firstPlayer.Scores == botPlayer.Scores) {
                         MusicPlayer.PlayUserFailedRound();
-                        return "It is a draw !";
+                        return Constants.ROUND_DRAW_TEXT;
                     }
                     if (firstPlayer.Scores > botPlayer.Scores) {
                         MusicPlayer.PlayUserWinRound();
@@ -263,7 +263,7 @@ namespace Controller {
                     MusicPlayer.PlayUserFailedRound();
                     return Constants.GetPlayerWinText(botPlayer.PlayerName);
                 default:
-                    return "It is a draw !";
+                    return Constants.ROUND_DRAW_TEXT;
             }
         }
     }

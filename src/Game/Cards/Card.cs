@@ -88,7 +88,7 @@ namespace Game.Cards {
             _tweenPosition = gameObject.AddComponent<TweenPosition>();
             _tweenPosition.enabled = false;
             _tweenPosition.tweenFactor = 0;
-            _tweenPosition.duration = 1;
+            _tweenPosition.duration = Constants.CARD_TWEEN_POSITION_DURATION;
             updateCardSize();
             isInit = true;
         }
