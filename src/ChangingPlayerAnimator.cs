@@ -22,7 +22,7 @@ public class ChangingPlayerAnimator : MonoBehaviour, GameListener {
         tweenScale.tweenFactor = 0;
         // Set once per game; GameOver clears it so a tween still running cannot call into the
         // ended game.
-        tweenScale.SetOnFinished(new EventDelegate(onTweeenPlayed));
+        tweenScale.SetOnFinished(new EventDelegate(onTweenPlayed));
     }
 
     public void ShowPlayerAnimator(string textToShow, Action onPlayerAnimationCompleted = null) {
@@ -35,7 +35,7 @@ public class ChangingPlayerAnimator : MonoBehaviour, GameListener {
         tweenScale.PlayForward();
     }
 
-    private void onTweeenPlayed() {
+    private void onTweenPlayed() {
         if (callbackToCall != null) {
             callbackToCall();
         }

@@ -28,15 +28,14 @@ public static class GameState {
     }
 
     /// <summary>
-    /// CardsOnFieldCount must be even because cards come in pairs. TableRowsCount is used as the
-    /// number of table columns.
+    /// CardsOnFieldCount must be even because cards come in pairs.
     /// </summary>
     public class GameInfo {
         public int CardsOnFieldCount;
-        public int TableRowsCount;
-        public GameInfo(int cardsCount, int tableRowsCount) {
+        public int TableColumnsCount;
+        public GameInfo(int cardsCount, int tableColumnsCount) {
             CardsOnFieldCount = cardsCount;
-            TableRowsCount = tableRowsCount;
+            TableColumnsCount = tableColumnsCount;
         }
     }
 

@@ -89,7 +89,7 @@ public class RuleTests : Play
             Run("click " + mode, "click btnEasyMode");
             Object.FindObjectOfType<FirstPlayer>().Scores = first;
             (mode == "btnOnePlayer" ? (Player)Object.FindObjectOfType<Computer>() : Object.FindObjectOfType<SecondPlayer>()).Scores = other;
-            string result = Printed(GameVIewController.SharedInstance.showCongratulsionsView) + Run("show");
+            string result = Printed(GameVIewController.SharedInstance.showCongratulationsView) + Run("show");
             Assert.Contains("label label: " + text, result);
             Assert.Contains("Playing " + sound, result);
         }

@@ -13,7 +13,7 @@ namespace Ads
         /// <summary>
         /// Starts as a no-op so the handlers can call it before any Show has set a callback.
         /// </summary>
-        Action<bool> OnAdRewarded = new Action<bool>(delegate(bool sucsess){});
+        Action<bool> OnAdRewarded = new Action<bool>(delegate(bool success){});
 
         Action OnFullScreenClosed = new Action(delegate() {});
 
@@ -89,7 +89,7 @@ namespace Ads
             ResetRewardVideoCallback();
         }
 
-        /// <param name="OnAdRewarded">Callback to inform whether video is fisnished or not</param>
+        /// <param name="OnAdRewarded">Callback to inform whether video is finished or not</param>
         public void ShowRewardVideo(Action<bool> OnAdRewarded) {
             if (rewardBasedVideo.IsLoaded())
             {
@@ -98,7 +98,7 @@ namespace Ads
                 this.OnAdRewarded = OnAdRewarded;
                 rewardBasedVideo.Show();
             } else {
-                OnAdRewarded = new Action<bool>(delegate(bool sucsess) {});
+                OnAdRewarded = new Action<bool>(delegate(bool success) {});
             }
         }
 

@@ -89,7 +89,7 @@ namespace Controller {
 
         private void gameStarted() {
             GameState.GameStarted = true;
-            StartCoroutine(FullScreenCorutine());
+            StartCoroutine(FullScreenCoroutine());
             foreach (GameListener g in _gameListeners) {
                 g.GameStarted();
             }
@@ -107,7 +107,7 @@ namespace Controller {
         /// <summary>
         /// Called through Invoke by name, so renaming this method breaks game over silently.
         /// </summary>
-        public void showCongratulsionsView() {
+        public void showCongratulationsView() {
 
             GameState.GameStarted = false;
             // Stops the interstitial loop so it cannot show an ad over the result screen.
@@ -123,7 +123,7 @@ namespace Controller {
                 gpvc.destroyController();
             }
             CongratulationsViewController ccv = NavigationController.PushViewController(NavigationController.GAME_CONTROLLERS.CONGRATULATIONS).GetComponent<CongratulationsViewController>();
-            ccv.Init(getGamemeOverText());
+            ccv.Init(getGameOverText());
         }
 
         /// <summary>
@@ -133,17 +133,17 @@ namespace Controller {
         private bool isGameOver() {
             if (cardsSpawner.CardsList.Count <= 0) {
                 GameState.GameStarted = false;
-                Invoke("showCongratulsionsView", 1);
+                Invoke("showCongratulationsView", 1);
             }
             return cardsSpawner.CardsList.Count <= 0;
         }
 
         /// <summary>
-        /// writeCards is true when the two open cards matched. A match awards 2 points and the same
+        /// cardsMatched is true when the two open cards make a pair. A match awards 2 points and the same
         /// player keeps the turn; a miss hands the turn over.
         /// </summary>
-        public void OnCardOpened(bool writeCards) {
-            if (writeCards) {
+        public void OnCardOpened(bool cardsMatched) {
+            if (cardsMatched) {
                 activePlayer.UpdateHighScores(Constants.CARDS_SCORES_COUNT);
                 if (isGameOver()) {
                     return;
@@ -219,7 +219,7 @@ namespace Controller {
         /// <summary>
         /// Loads an interstitial, then shows it every 240 seconds (4 minutes) while the game runs.
         /// </summary>
-        private IEnumerator FullScreenCorutine() {
+        private IEnumerator FullScreenCoroutine() {
             float waitTime = 240;
 
             while (GameState.GameStarted) {
@@ -239,7 +239,7 @@ namespace Controller {
         /// Also plays the win or fail sound. In single player a draw counts as a fail for sound; in
         /// two player mode the win sound always plays.
         /// </summary>
-        private string getGamemeOverText() {
+        private string getGameOverText() {
             switch (GameState.GameMode) {
                 case GameState.GAME_MODE.TWO_PLAYERS:
                     MusicPlayer.PlayUserWinRound();

@@ -38,7 +38,7 @@ namespace ParentControl
 			isSolved = false;
 			ChangeDoneButtonState ();
 			GenerateRandomNumbers ();
-			SetupOverlayStrech ();
+			SetupOverlayStretch ();
 			StartCheckResult ();
 		}
 
@@ -72,7 +72,7 @@ namespace ParentControl
 		}
 
 
-		void SetupOverlayStrech ()
+		void SetupOverlayStretch ()
 		{
 			var stretch = GetComponentInChildren<UIStretch> ();
 			stretch.uiCamera = UnityEngine.Camera.main;
@@ -99,7 +99,7 @@ namespace ParentControl
 			}
 		}
 
-		IEnumerator CheckResultCorutine ()
+		IEnumerator CheckResultCoroutine ()
 		{
 			// Polls the typed answer every fixed update instead of reacting to each key press.
 			while (true) {
@@ -134,7 +134,7 @@ namespace ParentControl
 
 		void StartCheckResult ()
 		{
-			StartCoroutine (CheckResultCorutine ());
+			StartCoroutine (CheckResultCoroutine ());
 		}
 	}
 }

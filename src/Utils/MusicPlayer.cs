@@ -75,7 +75,7 @@ namespace Utils
 			mainAudioSource.mute = DisableMusic;
 			instance = this;
 			// Checks once per second and starts the next track when nothing is playing.
-			StartCoroutine (NextSondPlayerCorutine ());
+			StartCoroutine (NextSongPlayerCoroutine ());
 		}
 
 		void OnDestroy ()
@@ -89,7 +89,7 @@ namespace Utils
 			this.paused = paused;
 		}
 
-		IEnumerator NextSondPlayerCorutine ()
+		IEnumerator NextSongPlayerCoroutine ()
 		{
 			while (true) {
 				playNextTrack ();

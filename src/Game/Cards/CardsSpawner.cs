@@ -41,7 +41,7 @@ namespace Game.Cards {
             cardPrefabsList.Shuffle();
             GameState.GameInfo gameInfo = GameState.GetGameInfo();
 
-            contentTable.columns = gameInfo.TableRowsCount;
+            contentTable.columns = gameInfo.TableColumnsCount;
             // Takes the first CardsOnFieldCount / 2 prefabs, two copies each; for example HARD
             // uses 10 prefabs for 20 cards, and the list must hold at least that many.
             for (int i = 0; i < gameInfo.CardsOnFieldCount / 2; i++) {
@@ -71,20 +71,20 @@ namespace Game.Cards {
         /// removes the pair from the field and awards it to the active player.
         /// </summary>
         private void OnCardOpened(int openedCardId) {
-            int countOfCardsForPlayersPosesion = 2;
+            int countOfCardsForPlayersPossession = 2;
             List<Card> openedCards = _cardsList.FindAll(item => {
                 return item.Opened;
             });
 
-            if (openedCards != null && openedCards.Count < countOfCardsForPlayersPosesion) {
+            if (openedCards != null && openedCards.Count < countOfCardsForPlayersPossession) {
                 return;
             }
 
-            List<Card> coapleCard = openedCards.FindAll(item => {
+            List<Card> coupleCards = openedCards.FindAll(item => {
                 return item.CardId == openedCardId;
             });
 
-            if (coapleCard == null || openedCards.FindAll(item => item.CardId == openedCardId).Count < countOfCardsForPlayersPosesion) {
+            if (coupleCards == null || openedCards.FindAll(item => item.CardId == openedCardId).Count < countOfCardsForPlayersPossession) {
                 foreach (Card card in openedCards) {
                     card.CloseCard();
                 }

@@ -30,10 +30,10 @@ namespace Game.Players
 			// Stopping first ensures only one bot turn coroutine runs, even if MakeTurn is called
 			// again mid-turn.
 			StopAllCoroutines ();
-			StartCoroutine (BotTurnCorutine ());
+			StartCoroutine (BotTurnCoroutine ());
 		}
 
-		IEnumerator BotTurnCorutine ()
+		IEnumerator BotTurnCoroutine ()
 		{
 			yield return new WaitForSeconds (turnToWaitTime);
 			// Each wait repeats until the game is running, so a paused game delays the bot instead
