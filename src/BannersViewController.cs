@@ -23,7 +23,7 @@ public class BannersViewController : BaseController
     protected override void OnEnableController() {
         UIEventListener.Get(btnBack).onClick = OnBtnBackClicked;
         UIEventListener.Get(btnJumper).onClick = go => openLink(Constants.JUMPER_PLATFORM_URL);
-        UIEventListener.Get(btnSquirrel).onClick = go => openLink(Constants.SQUARREl_PLATFORM_URL);
+        UIEventListener.Get(btnSquirrel).onClick = go => openLink(Constants.SQUIRREL_PLATFORM_URL);
         UIEventListener.Get(btnGoodOldPuzzles).onClick = go => openLink(Constants.GOOD_OLD_PUZZLES_PLATFORM_URL);
         UIEventListener.Get(btnCoolOldPuzzles).onClick = go => openLink(Constants.COOL_OLD_PUZZLES_PLATFORM_URL);
         UIEventListener.Get(btnJigsawPuzzleCraft).onClick = go => openLink(Constants.JIGSAW_PUZZLE_CRAFT_URL);

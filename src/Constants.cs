@@ -60,7 +60,7 @@ public class Constants : MonoBehaviour
         }
     }
 
-    public static string SQUARREl_PLATFORM_URL {
+    public static string SQUIRREL_PLATFORM_URL {
         get {
             return "https://play.google.com/store/apps/details?id=com.example.squirrel";
         }

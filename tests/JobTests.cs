@@ -171,7 +171,7 @@ public class JobTests : Play
     {
         Run("click btnMoreGames");
         Assert.Contains("Opening " + Constants.JUMPER_PLATFORM_URL, Run("click btnJumper"));
-        Assert.Contains("Opening " + Constants.SQUARREl_PLATFORM_URL, Run("click btnSquirrel"));
+        Assert.Contains("Opening " + Constants.SQUIRREL_PLATFORM_URL, Run("click btnSquirrel"));
         Assert.Contains("Opening " + Constants.GOOD_OLD_PUZZLES_PLATFORM_URL, Run("click btnGoodOldPuzzles"));
         Assert.Contains("Opening " + Constants.COOL_OLD_PUZZLES_PLATFORM_URL, Run("click btnCoolOldPuzzles"));
         Assert.Contains("Opening " + Constants.JIGSAW_PUZZLE_CRAFT_URL, Run("click btnJigsawPuzzleCraft"));
