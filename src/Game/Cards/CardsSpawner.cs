@@ -84,7 +84,7 @@ namespace Game.Cards {
                 return item.CardId == openedCardId;
             });
 
-            if (coupleCards == null || openedCards.FindAll(item => item.CardId == openedCardId).Count < countOfCardsForPlayersPossession) {
+            if (coupleCards == null || coupleCards.Count < countOfCardsForPlayersPossession) {
                 foreach (Card card in openedCards) {
                     card.CloseCard();
                 }
